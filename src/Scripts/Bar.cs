@@ -82,6 +82,16 @@ public abstract class Bar : SimulationCluster {
         Debug.Log(String.Format("{0}: {1} stars, {2} meshes", this.GetType().Name, starsCounter, meshCounter));
     }
 
+    protected Bar(Vector3 axialRatio, float length, float mass, string name) : base(true, true, name) {
+        this.axialRatio = axialRatio;
+        this.length = length;
+        this.mass = mass;
+        steps = 10;
+        maxPointsNo = 1000;
+        ConfigField pointsField = new DataConfigField(String.Format("{0} points", name), setPointsCount, null, getPointsCount);
+        ConfigUI.addConfigField(String.Format("{0}Points", GetType().Name), pointsField);
+    }
+
     public UnityEngine.Vector3 axialRatio;
     public float length;
 

@@ -19,6 +19,15 @@ public abstract class Disk : SimulationCluster {
 		}
 	}
 
+	protected Disk (float mass, string name) : base (true, true, name) {
+		this.mass = mass;
+		stepsOnR = 40;
+		stepsOnZ = 10;
+		maxPointsNo = 150;
+		ConfigField pointsField = new DataConfigField (string.Format ("{0} points", name), onMaxPointsNo_SetNewValue, null, onMaxPointsNo_GetValue);
+		ConfigUI.addConfigField (string.Format ("{0}Points", GetType().Name), pointsField);
+	}
+
 	private uint numberOfPoints () {
 		uint number = 0;
 		float height = scale.x * 0.5f;
