@@ -66,14 +66,21 @@ namespace UnityEngine {
 		}
 
 		internal static void beginFrame() {
-			lines.Clear();
 			operated = false;
+		}
+
+		/// <summary>
+		/// After the pass that handles the host's operation, the pass that draws what the frame shows.
+		/// </summary>
+		internal static void repaint() {
+			target = null;
+			line.Clear();
+			lines.Clear();
 		}
 
 		internal static void endFrame() {
 			endLine();
 			screenText = string.Join("\n", lines);
-			target = null;
 		}
 
 		internal static void endLine() {

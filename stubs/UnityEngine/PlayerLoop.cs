@@ -56,6 +56,8 @@ namespace UnityEngine {
 			sendAll("LateUpdate");
 			GUI.beginFrame();
 			sendAll("OnGUI");
+			GUI.repaint();
+			sendAll("OnGUI");
 			GUI.endFrame();
 			foreach (var obj in destroying.ToList()) obj.destroyNow();
 			destroying.Clear();

@@ -77,8 +77,10 @@ public class DataConfigField: ConfigField {
 	public override object value {
 		get { return _value == null && currentValue != null ? currentValue() : _value; }
 		set {
-			if (value != null && currentValue != null && currentValue().Equals(value))
+			if (value != null && currentValue != null && currentValue().Equals(value)) {
+				_value = null;
 	    		return;
+			}
 			
 			_value = value;
 			
