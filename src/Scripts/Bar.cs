@@ -110,6 +110,7 @@ public abstract class Bar : SimulationCluster {
 
     public override System.Collections.IEnumerator populate(CSVParser parser) {
 
+        parser.reset();
         Dictionary<string, double> entry;
         while ((entry = parser.nextEntry()) != null) {
 

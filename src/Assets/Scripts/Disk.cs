@@ -69,6 +69,7 @@ public abstract class Disk : SimulationCluster {
 	}
 
 	public override IEnumerator populate (CSVParser parser) {
+		parser.reset ();
 		Dictionary <string, double> entry;
 		while ((entry = parser.nextEntry ()) != null) {
 			var position = new Vector3 ((float)entry ["x"], (float)entry ["y"], (float)entry ["z"]);
