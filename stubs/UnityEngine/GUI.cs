@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum FontStyle { Normal = 0, Bold = 1 }
+	public enum FontStyle { Bold = 1 }
 
 	public sealed class RectOffset {
 		public int left { get; set; }

@@ -206,17 +206,16 @@ namespace UnityEngine {
 	/// </summary>
 	public sealed class Rigidbody : Component {
 		Vector3 acceleration;
-		internal Vector3 velocity;
+		Vector3 velocity;
 
 		public float drag { get; set; }
-		public bool useGravity { get; set; } = true;
+		public bool useGravity { get; set; }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
 		public void AddForce(Vector3 force, ForceMode mode) { acceleration += force; }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.rotation * force, mode); }
 
 		internal void step(float deltaTime) {
-			if (useGravity) acceleration += new Vector3(0, -9.81f, 0);
 			velocity = (velocity + acceleration * deltaTime) * Mathf.Max(0, 1 - drag * deltaTime);
 			position += velocity * deltaTime;
 			acceleration = Vector3.zero;

@@ -38,20 +38,16 @@ namespace UnityEngine {
 		static readonly List<Routine> routines = new List<Routine>();
 
 		public static void RunFrame() {
-			foreach (var behaviour in behaviours().Where(behaviour => !behaviour.started)) {
+			foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(behaviour => !behaviour.started)) {
 				behaviour.started = true;
 				send(behaviour, "Start");
 			}
 			sendAll("FixedUpdate");
-			foreach (var body in GameObject.all.Where(gameObject => gameObject.activeInHierarchy).Select(gameObject => gameObject.GetComponent<Rigidbody>()).Where(body => body).ToList()) {
-				body.step(Time.deltaTime);
-			}
+			foreach (var body in Object.FindObjectsOfType<Rigidbody>()) body.step(Time.deltaTime);
 			sendAll("Update");
 			foreach (var routine in routines.ToList()) {
-				routines.Remove(routine);
-				if (!routine.owner) continue;
-				if (routine.frame < Time.frameCount && Time.time >= routine.resumeAt) resume(routine);
-				else routines.Add(routine);
+				if (!routine.owner) routines.Remove(routine);
+				else if (routine.frame < Time.frameCount && Time.time >= routine.resumeAt) resume(routine);
 			}
 			sendAll("LateUpdate");
 			GUI.beginFrame();
@@ -68,6 +64,7 @@ namespace UnityEngine {
 		}
 
 		internal static void resume(Routine routine) {
+			routines.Remove(routine);
 			if (!routine.steps.MoveNext()) return;
 			var wait = routine.steps.Current as WaitForSeconds;
 			routine.frame = Time.frameCount;
@@ -75,12 +72,8 @@ namespace UnityEngine {
 			routines.Add(routine);
 		}
 
-		static List<MonoBehaviour> behaviours() {
-			return GameObject.all.Where(gameObject => gameObject.activeInHierarchy).SelectMany(gameObject => gameObject.components.OfType<MonoBehaviour>()).ToList();
-		}
-
 		static void sendAll(string message) {
-			foreach (var behaviour in behaviours()) send(behaviour, message);
+			foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>()) send(behaviour, message);
 		}
 
 		/// <summary>
