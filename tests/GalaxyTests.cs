@@ -18,4 +18,13 @@ public class GalaxyTests {
 		Assert.Contains("ThinDiskPoints", ConfigUI.fields.Keys.Cast<string>());
 		Assert.Contains("ThickDiskPoints", ConfigUI.fields.Keys.Cast<string>());
 	}
+
+	[Fact]
+	public void theLongBarLiesAlongTheArmsStartsAndStaysSoWhenRebuilt() {
+		var armsStart = new ValleeSpiral().barPosition.start;
+		var along = new Vector3(armsStart.x, 0, armsStart.y).normalized;
+		Assert.True(Vector3.Distance(along, GameObject.Find("Long Bar").transform.rotation * new Vector3(1, 0, 0)) < 1e-4f);
+		PlayerFixture.run("gui Bar points = 1500", "gui Apply");
+		Assert.True(Vector3.Distance(along, GameObject.Find("Long Bar").transform.rotation * new Vector3(1, 0, 0)) < 1e-4f);
+	}
 }

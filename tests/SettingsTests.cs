@@ -68,6 +68,12 @@ public class SettingsTests {
 	}
 
 	[Fact]
+	public void dustOfMoreThanOneMeshKeepsEverySegment() {
+		Assert.Contains("Dust: 72000 vertices, 2 mesh", run("gui Dust segments = 300", "gui Apply"));
+		Assert.Equal(72000, Player.meshesBelow(GameObject.Find("Dust").transform).Sum(mesh => mesh.vertexCount));
+	}
+
+	[Fact]
 	public void aValueOfZeroOrBelowIsRefusedAndTheOldValueStays() {
 		var thickDiskPoints = field("ThickDiskPoints").value;
 		var log = run("gui Thick Disk points = 0", "gui Thin Disk scale length (kpc) = -1", "gui Apply");

@@ -75,6 +75,7 @@ public abstract class Bar : SimulationCluster {
             meshHolder.renderer.sharedMaterial = new Material(Shader.Find("Diffuse"));
             meshHolder.renderer.sharedMaterial.color = primitiveColor;
         }
+        obj.transform.rotation = rotation;
 
         GameObject.Destroy(starPrefab.GetComponent<MeshFilter>().sharedMesh);
         GameObject.Destroy(starPrefab);

@@ -141,6 +141,7 @@ namespace UnityEngine {
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
 		public static float Tan(float f) { return MathF.Tan(f); }
+		public static float Atan(float f) { return MathF.Atan(f); }
 		public static float Exp(float power) { return MathF.Exp(power); }
 		public static float Log(float f) { return MathF.Log(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }

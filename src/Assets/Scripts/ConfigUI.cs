@@ -310,6 +310,7 @@ public class ConfigUI
 			previewTexture.SetPixels(colors);
 			previewTexture.Apply();
 			GUILayout.Box(previewTexture);
+			GameObject.Destroy(previewTexture);
 
 			float r, g, b, a;
 			r = color.r;

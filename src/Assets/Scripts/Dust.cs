@@ -63,7 +63,7 @@ public class Dust : SimulationCluster {
 				ci.mesh = ProceduralMeshes.SpiralArm (points, baseRadius, (int)subsegments, lastBaseRadius);
 				ci.transform = prefab.transform.localToWorldMatrix;
 				combine.Add (ci);
-				if (!iter.MoveNext ()) { break; }
+				if (i + 1 < segmentsPerMesh && !iter.MoveNext ()) { break; }
 				lastBaseRadius = baseRadius;
 			}
 			MeshFilter mf = subobj.AddComponent<MeshFilter> ();

@@ -10,6 +10,7 @@ public abstract class SimulationObject {
 	
 	private string _name; // Name for own purposes
 	private Vector3 _position = new Vector3(); // Position for own purposes
+	private Quaternion _rotation = Quaternion.identity; // Rotation for own purposes
 	
 	/// <summary>
 	/// Whether the object is active
@@ -37,8 +38,8 @@ public abstract class SimulationObject {
 	/// Object rotation
 	/// </summary>
 	public Quaternion rotation {
-		get { return obj ? obj.transform.rotation : Quaternion.identity; }
-		set { if (!obj) return; obj.transform.rotation = value; }
+		get { return _rotation; }
+		set { _rotation = value; if (obj) obj.transform.rotation = _rotation; }
 	}
 	/// <summary>
 	/// Parent of the Object

@@ -180,7 +180,7 @@ public class SpiralArms: SimulationCluster {
 	/// The long bar's rotation.
 	/// </summary>
 	public float longBarRotation() {
-		return Config.Scale(Mathf.Abs((spiralStruct.barPosition.end.y - spiralStruct.barPosition.start.y) / (spiralStruct.barPosition.end.x - spiralStruct.barPosition.start.x) * 360 / (2 * Mathf.PI)));
+		return Mathf.Abs(Mathf.Atan((spiralStruct.barPosition.end.y - spiralStruct.barPosition.start.y) / (spiralStruct.barPosition.end.x - spiralStruct.barPosition.start.x)) * 360 / (2 * Mathf.PI));
 	}
 	
 	protected override void primitiveColorDidChange() {
