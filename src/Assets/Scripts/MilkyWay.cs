@@ -3,7 +3,6 @@ using UnityEngine;
 public class MilkyWay : Galaxy {
 	private static readonly MilkyWay instance = new MilkyWay(); // singleton
 	public static MilkyWay Instance { get { return instance; } }
-	private static ConfigField.ValueGet starScaleGet;
 	
 	private MilkyWay () {
 		obj = new GameObject(GetType().Name);
@@ -34,7 +33,7 @@ public class MilkyWay : Galaxy {
 	}
 	
 	
-	#region Refregation of the Galaxy
+	#region Parts of the Galaxy
 	private bool Bar () {
 		SimulationCluster spiralArms = null;
 		foreach (SimulationCluster c in components.Values) {
@@ -46,9 +45,9 @@ public class MilkyWay : Galaxy {
 		if (spiralArms == null) {
 			spiralArms = Spiral ();
 		}
-		var longBarRotationForAngle378 = ((SpiralArms)spiralArms).longBarRotation();
+		var longBarRotation = ((SpiralArms)spiralArms).longBarRotation();
 		var longBar = new LongBar ();
-		longBar.rotation = Quaternion.Euler (0, longBarRotationForAngle378, 0);
+		longBar.rotation = Quaternion.Euler (0, longBarRotation, 0);
 		addComponent (longBar);
 		return true;
 	}
