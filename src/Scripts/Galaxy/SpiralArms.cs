@@ -73,24 +73,24 @@ public class SpiralArms: SimulationCluster {
 	private void buildArm(List<Vector3> points, GameObject parent) {
 		if (points == null) return;
 		
-		float multiplier = Constants.ARM_RADIUS / dustMeshesCount;
-		float currentMultiplier = multiplier;
+		float radiusIncrement = Constants.ARM_RADIUS / dustMeshesCount;
+		float currentRadius = radiusIncrement;
 		Vector3[] path = points.ToArray();
 		
 		// Smoke effect
 		for (uint j = 0; j < dustMeshesCount; j ++) {
 			// Storage for dust particles
-			GameObject dust = new GameObject(string.Format("Radius {0:0.00} kpc", currentMultiplier));
+			GameObject dust = new GameObject(string.Format("Radius {0:0.00} kpc", currentRadius));
 			dust.transform.parent = parent.transform;
 			
 			// Setup mesh and material
 			MeshFilter dustMeshFilter = dust.AddComponent<MeshFilter>();
-			dustMeshFilter.mesh = ProceduralMeshes.SpiralArm(path, currentMultiplier);
+			dustMeshFilter.mesh = ProceduralMeshes.SpiralArm(path, currentRadius);
 			dust.AddComponent<MeshRenderer>();
 			dust.renderer.material = new Material(Shader.Find("Custom/ArmShader"));
 			dust.renderer.sharedMaterial.color = Color.black;
 			
-			currentMultiplier += multiplier;
+			currentRadius += radiusIncrement;
 		}
 	}
 	
@@ -130,8 +130,8 @@ public class SpiralArms: SimulationCluster {
 		
 		// Limitations
 		uint starsBuilt = 0;
-		int spheresPerMesh = sphere.GetComponent<MeshFilter>().sharedMesh.vertexCount;
-		int currentMeshStars = Mathf.FloorToInt(Constants.MAX_VERTICES_PER_MESH / spheresPerMesh);
+		int sphereVertexCount = sphere.GetComponent<MeshFilter>().sharedMesh.vertexCount;
+		int spheresPerMesh = Mathf.FloorToInt(Constants.MAX_VERTICES_PER_MESH / sphereVertexCount);
 		uint currentMeshID = 0;
 		
 		if (parser != null) points = populate(parser);
@@ -143,7 +143,7 @@ public class SpiralArms: SimulationCluster {
 			GameObject stars = new GameObject("Arm area " + currentMeshID);
 			stars.transform.parent = obj.transform;
 			List<CombineInstance> matrices = new List<CombineInstance>();
-			for (int i = 0; i < currentMeshStars; i ++) {
+			for (int i = 0; i < spheresPerMesh; i ++) {
 				KeyValuePair<int, Vector3> point = (KeyValuePair<int, Vector3>) points.Current;
 				Vector3 position = point.Value;
 				position += Random.insideUnitSphere * Constants.ARM_RADIUS;
@@ -180,7 +180,7 @@ public class SpiralArms: SimulationCluster {
 	/// The long bar's rotation.
 	/// </summary>
 	public float longBarRotation() {
-		return Mathf.Abs(Mathf.Atan((spiralStruct.barPosition.end.y - spiralStruct.barPosition.start.y) / (spiralStruct.barPosition.end.x - spiralStruct.barPosition.start.x)) * 360 / (2 * Mathf.PI));
+		return Mathf.Abs(Mathf.Atan((spiralStruct.barPosition.end.y - spiralStruct.barPosition.start.y) / (spiralStruct.barPosition.end.x - spiralStruct.barPosition.start.x)) * Mathf.Rad2Deg);
 	}
 	
 	protected override void primitiveColorDidChange() {
