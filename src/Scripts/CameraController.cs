@@ -89,12 +89,12 @@ public class CameraController : MonoBehaviour {
         if (autoTranslation) {
 
             // Checking for target arrival
-            float distanceSum = 200f;
+            float arrivalDistance = 200f;
 
-			var spawnPoint = (autoTranslationOrigin + autoTranslationTarget) / 2;
+			var midPoint = (autoTranslationOrigin + autoTranslationTarget) / 2;
 			
-			var totalDistance = Vector3.Distance(autoTranslationOrigin, spawnPoint);
-			var remainingDistance = Vector3.Distance(rigidbody.position, spawnPoint);
+			var totalDistance = Vector3.Distance(autoTranslationOrigin, midPoint);
+			var remainingDistance = Vector3.Distance(rigidbody.position, midPoint);
 			
 			var maxFOV = 179f;
 			var minFOV = 60;
@@ -107,7 +107,7 @@ public class CameraController : MonoBehaviour {
 
 			this.rigidbody.transform.LookAt(autoTranslationTarget);
 			
-			if (Vector3.Distance(this.transform.position, autoTranslationTarget) > distanceSum) {
+			if (Vector3.Distance(this.transform.position, autoTranslationTarget) > arrivalDistance) {
 				Vector3 dirVector = (autoTranslationTarget - this.transform.position).normalized;
 				rigidbody.AddForce((speed) * dirVector, ForceMode.Force);
 				
