@@ -30,15 +30,15 @@ public abstract class Disk : SimulationCluster {
 
 	private uint numberOfPoints () {
 		uint number = 0;
-		float height = scale.x * 0.5f;
-		float length = scale.y * 0.5f;
+		float radius = scale.x * 0.5f;
+		float halfHeight = scale.y * 0.5f;
 		for (int i = 1; i <= stepsOnR; i++) {
-			float currentScale_R = Config.Scale((float)i / (float)stepsOnR * height);
-			float prevScale_R = Config.Scale((float)(i - 1)/ (float)stepsOnR * height);
+			float currentScale_R = Config.Scale((float)i / (float)stepsOnR * radius);
+			float prevScale_R = Config.Scale((float)(i - 1)/ (float)stepsOnR * radius);
 			float R = currentScale_R - (currentScale_R - prevScale_R) / 2f;
 			for (int j = 1; j <= stepsOnZ; j++) {
 				float currentScale_Z = (float)j / (float)stepsOnZ;
-				float Z = Config.Scale(currentScale_Z * length);
+				float Z = Config.Scale(currentScale_Z * halfHeight);
 				number += (uint)Mathf.RoundToInt (densityAt (R, Z) / maxDensity * maxPointsNo);
 			}		
 		}

@@ -8,32 +8,32 @@ public class Rnd {
 	private static System.Random random = new System.Random();
 	
 	public static Vector3 pointOnCylinder (float height, float radius) {
-		float X = UnityEngine.Random.Range(0f, 2f*Mathf.PI);
+		float angle = UnityEngine.Random.Range(0f, 2f*Mathf.PI);
 		float x = UnityEngine.Random.Range(-height*0.5f, height*0.5f);
 		
-		float z = radius * Mathf.Cos(X);
-		float y = radius * Mathf.Sin(X);
+		float z = radius * Mathf.Cos(angle);
+		float y = radius * Mathf.Sin(angle);
 		
 		return new Vector3(x,y,z);
 	}
 	
 	public static Vector3 randomPointInDisk (Disk disk, float currentScale_R, float prevScale_R, float currentScale_Z) {
-		float height = disk.scale.x*0.5f;
-		float length = disk.scale.y*0.5f;
+		float radius = disk.scale.x*0.5f;
+		float halfHeight = disk.scale.y*0.5f;
 		Vector3 position;
 		
 		// set the range for Z
-		float rand_Z = currentScale_Z * length;
+		float rand_Z = currentScale_Z * halfHeight;
 		
 		// generates point aut the 'sandwich'
 		position.y = UnityEngine.Random.Range(-rand_Z, rand_Z);
 		
-		double X = random.NextDouble()*Mathf.PI*2f;
-		float min_R = height*prevScale_R, min_R_3 = min_R*min_R;
-		float max_R = height*currentScale_R, max_R_3 = max_R*max_R;
-		double R = Math.Sqrt((max_R_3-min_R_3)*random.NextDouble()+min_R_3);
-		position.x = Convert.ToSingle(R*Math.Cos(X));
-		position.z = Convert.ToSingle(R*Math.Sin(X));
+		double angle = random.NextDouble()*Mathf.PI*2f;
+		float min_R = radius*prevScale_R, min_R_squared = min_R*min_R;
+		float max_R = radius*currentScale_R, max_R_squared = max_R*max_R;
+		double R = Math.Sqrt((max_R_squared-min_R_squared)*random.NextDouble()+min_R_squared);
+		position.x = Convert.ToSingle(R*Math.Cos(angle));
+		position.z = Convert.ToSingle(R*Math.Sin(angle));
 		return position;
 	}
 	
