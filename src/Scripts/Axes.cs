@@ -46,7 +46,7 @@ public class Axes : MonoBehaviour {
 		yAxis.renderer.material.color = Color.green;
 		
 		if (yLabel != null) {
-			yLabel.transform.localPosition = new Vector3(-0, 1.25f, 0);
+			yLabel.transform.localPosition = new Vector3(0, 1.25f, 0);
 			yLabel.transform.parent = yAxis.transform;
 		}
 

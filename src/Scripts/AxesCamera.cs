@@ -16,7 +16,7 @@ public class AxesCamera : MonoBehaviour {
 		
 		if (Input.GetMouseButtonDown(0)) {
 			
-			Vector2 mousePosInViewSpace = (Vector2)mainCamera.ScreenToViewportPoint(Input.mousePosition);
+			Vector2 mousePosInViewSpace = mainCamera.ScreenToViewportPoint(Input.mousePosition);
 			
 			if (camera.rect.Contains(mousePosInViewSpace)) {
 				

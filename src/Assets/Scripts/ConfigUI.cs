@@ -255,7 +255,7 @@ public class ConfigUI
 			var buttonStyle = GUI.skin.button;
 			var rowHeight = buttonStyle.lineHeight + buttonStyle.padding.top + buttonStyle.padding.bottom;
 			var windowHeight = windowStyle.padding.top + windowStyle.padding.bottom + rowHeight * currentFileWindowDirectory.files.Length;
-			windowHeight = Mathf.Min(windowHeight, Screen.height / 3);;
+			windowHeight = Mathf.Min(windowHeight, Screen.height / 3);
 
 			fileWindow.scrollLocation = GUILayout.BeginScrollView(fileWindow.scrollLocation, false, true, GUILayout.Height(windowHeight), GUILayout.Width(Screen.width / 3));
 			var fileIndex = GUILayout.SelectionGrid(-1, currentFileWindowDirectory.files, 1, GUILayout.Width(Screen.width / 3 - windowStyle.padding.left - windowStyle.padding.right * 2));

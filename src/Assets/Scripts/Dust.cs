@@ -44,8 +44,8 @@ public class Dust : SimulationCluster {
 		
 		GameObject prefab = new GameObject();
 		prefab.SetActive(false);
-		uint subsegments = 48;
-		Mesh m = ProceduralMeshes.SpiralArm(points, 1, (int)subsegments);
+		int subsegments = 48;
+		Mesh m = ProceduralMeshes.SpiralArm(points, 1, subsegments);
 		int verticesPerSegment = m.vertexCount;
 		UnityEngine.Object.Destroy (m);
 		uint maxMeshes = (uint)Mathf.CeilToInt (verticesPerSegment * (float)segments / Constants.MAX_VERTICES_PER_MESH);
@@ -60,7 +60,7 @@ public class Dust : SimulationCluster {
 				var baseRadius = (float)iter.Current;
 				prefab.transform.parent = subobj.transform;
 				CombineInstance ci = new CombineInstance ();
-				ci.mesh = ProceduralMeshes.SpiralArm (points, baseRadius, (int)subsegments, lastBaseRadius);
+				ci.mesh = ProceduralMeshes.SpiralArm (points, baseRadius, subsegments, lastBaseRadius);
 				ci.transform = prefab.transform.localToWorldMatrix;
 				combine.Add (ci);
 				if (i + 1 < segmentsPerMesh && !iter.MoveNext ()) { break; }
@@ -83,7 +83,7 @@ public class Dust : SimulationCluster {
 	}
 		
 	public override IEnumerator populate () {
-		float radiusDistance = (Constants.DUST_MAX_RADIUS-Constants.DUST_MIN_RADIUS)/((float)segments);
+		float radiusDistance = (Constants.DUST_MAX_RADIUS-Constants.DUST_MIN_RADIUS)/segments;
 		for (float baseRadius = Constants.DUST_MIN_RADIUS+radiusDistance; baseRadius <= Constants.DUST_MAX_RADIUS; baseRadius += radiusDistance) {
 			yield return baseRadius;
 		}

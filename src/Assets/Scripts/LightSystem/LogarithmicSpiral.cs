@@ -31,7 +31,7 @@ public class LogarithmicSpiral {
 		} else {
 			radius = radiusFromAngle (theta.Value, arm);
 		}
-		theta = theta.HasValue ? Mathf.Deg2Rad * theta.Value : (float?)null;
+		theta = Mathf.Deg2Rad * theta.Value;
 		float x = radius.Value * Mathf.Cos(theta.Value);
 		float y = radius.Value * Mathf.Sin(theta.Value);		
 		return new Vector2 (x,y);

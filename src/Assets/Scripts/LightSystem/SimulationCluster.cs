@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Vec3 = UnityEngine.Vector3;
-
 public abstract class SimulationCluster : SimulationObject {
 	protected CSVParserField csvParserField;
 	
@@ -66,7 +64,7 @@ public abstract class SimulationCluster : SimulationObject {
 	}
 
 	protected CSVParser parser {
-		get { return csvParserField.parser != null ? csvParserField.parser : null; }
+		get { return csvParserField.parser; }
 	}
 	
 	public void destruct (GameObject parent = null) {
