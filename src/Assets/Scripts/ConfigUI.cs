@@ -36,7 +36,7 @@ public class UIWindow
 		rect = initRect;
 		this.function = function;
 		this.title = title;
-		this.id = Mathf.FloorToInt(UnityEngine.Random.value * 2147483647); 
+		this.id = Mathf.FloorToInt(UnityEngine.Random.value * int.MaxValue); 
 	}
 
 	public void render (GUIStyle style = null) {

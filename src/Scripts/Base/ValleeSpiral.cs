@@ -18,11 +18,11 @@ public class ValleeSpiral: LogarithmicSpiral {
 	}
 	
 	public ValleeSpiral(): base() {
-		float r_0 = Config.Scale(2.1f);
+		float r_0 = Constants.ARM_MIN_CENTER_DISTANCE;
 		this.theta_0 = new float[] { -20, 70, 160, 250 };
 		this.r_0 = new float[] { r_0, r_0, r_0, r_0 };
 		for (int i = 0; i < 4; i ++) {
-			K[i] *= 1f / Mathf.Tan(12.8f * Mathf.PI / 180);
+			K[i] *= 1f / Mathf.Tan(12.8f * Mathf.Deg2Rad);
 		}
 		
 		barPosition.start = getPosition(null, r_0, 0);
