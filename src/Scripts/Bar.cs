@@ -67,9 +67,9 @@ public abstract class Bar : SimulationCluster {
                 }
             }
 
-            MeshFilter temp = meshHolder.AddComponent<MeshFilter>();
-            temp.mesh = new Mesh();
-            temp.sharedMesh.CombineMeshes(contents.ToArray());
+            MeshFilter meshFilter = meshHolder.AddComponent<MeshFilter>();
+            meshFilter.mesh = new Mesh();
+            meshFilter.sharedMesh.CombineMeshes(contents.ToArray());
 
             meshHolder.AddComponent<MeshRenderer>();
             meshHolder.renderer.sharedMaterial = new Material(Shader.Find("Diffuse"));

@@ -91,14 +91,14 @@ public class CSVParser {
 
     string[] nextLineRaw() {
 
-        string currentLine = null;
+        string line = null;
 
         try {
-            if ((currentLine = nextLine()) != null) {
+            if ((line = nextLine()) != null) {
 
-                this.currentLine++;
+                currentLine++;
 
-                return currentLine.Split(new string[]{separator},
+                return line.Split(new string[]{separator},
                                         StringSplitOptions.RemoveEmptyEntries);
             }
         } catch (IOException ex) {

@@ -27,10 +27,10 @@ public abstract class SimulationCluster : SimulationObject {
 					UIMessages.pushMessage (getMessage);
 				}
 			};
-			ConfigField.ValueGet onCSVFileChange = delegate {
+			ConfigField.ValueGet onCSVFileGetValue = delegate {
 				return csvParserField;
 			};
-			ConfigField csvField = new DataConfigField (string.Format ("{0} CSV", this.name), null, onCSVFile, onCSVFileChange);
+			ConfigField csvField = new DataConfigField (string.Format ("{0} CSV", this.name), null, onCSVFile, onCSVFileGetValue);
 			ConfigUI.addConfigField (string.Format ("{0}CSV", GetType().Name), csvField);
 		}
 		
