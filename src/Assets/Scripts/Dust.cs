@@ -78,9 +78,9 @@ public class Dust : SimulationCluster {
 			subobj.renderer.material = new Material (Shader.Find ("Custom/DustShader"));
 		}
 		UnityEngine.Object.Destroy (prefab);
-		#endregion
 		Debug.Log (string.Format("{0}: {1} vertices, {2} mesh", GetType().Name, (verticesPerSegment*segments), maxMeshes));
 	}
+	#endregion
 		
 	public override IEnumerator populate () {
 		float radiusDistance = (Constants.DUST_MAX_RADIUS-Constants.DUST_MIN_RADIUS)/segments;

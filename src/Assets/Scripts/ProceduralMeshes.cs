@@ -1,20 +1,20 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <sumarry> 
+/// <summary> 
 /// ProceduralMeshes 
 /// This class contains methods 
 /// to build meshes for particular star's clusters. 
-/// </sumarry>
+/// </summary>
 public class ProceduralMeshes {
 
-	/// <sumarry> 
+	/// <summary> 
 	/// Set of vertices with normals of SpiralArm mesh.
-	/// </sumarry>
+	/// </summary>
 	/// <param name="points">
 	/// A list of 3D points to follow.
 	/// <param name="crossSegments">
-	/// Count of subunits instide the arm.
+	/// Count of subunits inside the arm.
 	/// </param>
 	/// <returns> 
 	/// SpiralArm's mesh.
@@ -113,7 +113,7 @@ public class ProceduralMeshes {
 		return mesh;
 	}
 	
-	/// <sumarry> 
+	/// <summary> 
 	/// Sphere mesh.
 	/// <param name="radius">
 	/// A radius.
